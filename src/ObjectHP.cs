@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class ObjectHP : MonoBehaviour {
+	public GameObject ragdoll;
+	public GameObject explosionCollider;
+	public GameObject deadFX;
+	public float currentHealth = 100.0F;
+
+	private float maxHP;
+
+	/// <summary>
+	/// The starting health is kept as the maximum; the animation plays once per tap and does not
+	/// loop.
+	/// </summary>
+	void Start () {
+		maxHP = currentHealth;
+		animation.wrapMode = WrapMode.Once;
+		animation.Stop();
+	}
+	
+	void Update () {
+		// Health is copied into shared state every frame for the top bar.
+		DataCenter.updateHP = currentHealth;
+		if(currentHealth <= 0){
+			GameObject ragDollInstance = Instantiate(ragdoll, transform.position, transform.rotation) as GameObject;
+			GameObject explosionColliderInstance = Instantiate(explosionCollider, DataCenter.hitFinalPt, transform.rotation) as GameObject;
+			Destroy(gameObject);
+			
+			// The explosion collider lasts only 0.05 seconds, long enough to push nearby pieces.
+			Destroy(explosionColliderInstance, 0.05F);
+
+			// This flag makes GUIControl declare a win if time remains.
+			DataCenter.allDestroyed = true;
+
+		}
+	}
+}

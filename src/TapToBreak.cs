@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class TapToBreak : MonoBehaviour {
+	public GameObject hitFX;
+	public GameObject scoreVFX;
+
+	private float lastSpawnTime;
+	private float currentTime;
+	private Vector3 hitPt;
+	private Vector3 hitPtVFX;
+
+	private RaycastHit hit;
+
+	private int hitCounter;
+
+	private float randomNumber;
+
+	void Update () {
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+		// Acts only on a new press that hits some collider.
+		if(Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, Mathf.Infinity))
+		{
+			// Shifts the score popup sideways by -0.9 to 0.3 and sets its depth to -2.
+			randomNumber = Random.Range(-0.9F, 0.30F);
+			hitPt = hit.point;
+			hitPtVFX = new Vector3(hitPt.x + randomNumber, hitPt.y , -2.0F);
+			if(hit.collider.tag == "breakable" && DataCenter.enableBreak == true)
+			{
+				hit.collider.animation.Play();
+
+				currentTime = Time.time;
+
+				// A tap counts only if more than hitIntervalTime seconds have passed since the
+				// last counted tap.
+				if(currentTime - lastSpawnTime > DataCenter.hitIntervalTime)
+				{
+					Smash();
+					hitCounter = hitCounter + 1;
+
+					GameObject scoreVFXInstance = Instantiate(scoreVFX, hitPtVFX, transform.rotation) as GameObject;
+
+					lastSpawnTime = currentTime;
+
+				}
+			}
+		}
+	}
+
+	void Smash () {
+		ObjectHP scriptCall = (ObjectHP)hit.collider.GetComponent("ObjectHP");
+
+		// Objects tagged breakable that have no ObjectHP are ignored.
+		if(scriptCall == null){
+			return;
+		}
+
+		if(scriptCall.currentHealth > 0){
+			GameObject hitFXInstance = Instantiate(hitFX, hit.point, transform.rotation) as GameObject;
+			scriptCall.currentHealth = scriptCall.currentHealth - DataCenter.damagePoint;
+			DataCenter.score = DataCenter.score + DataCenter.hitScore;
+			DataCenter.hitCounter = hitCounter;
+		}
+		// The final hit point is recorded so ObjectHP places the explosion where the killing tap
+		// landed.
+		if(scriptCall.currentHealth < 0 || scriptCall.currentHealth == 0)
+			DataCenter.hitFinalPt = hitPt;
+
+	}
+}
