@@ -35,8 +35,8 @@ public class TapToBreak : MonoBehaviour {
 				// last counted tap.
 				if(currentTime - lastSpawnTime > DataCenter.hitIntervalTime)
 				{
-					Smash();
 					hitCounter = hitCounter + 1;
+					Smash();
 
 					GameObject scoreVFXInstance = Instantiate(scoreVFX, hitPtVFX, transform.rotation) as GameObject;
 
