@@ -147,7 +147,8 @@ public class JobTests {
 	public void TimeOutFailsTheLevel () {
 		Load("Game");
 		Wait(10);
-		Tap(400, 640);
+		Tap(400, 760);
+		Wait(Program.Step);
 		Assert.Equal(0, DataCenter.score);
 		Assert.Equal(4, Engine.objects.Count);
 		Assert.Equal(new[] { "\"0\" 90,5,64,64", "\"100\" 600,5,100,64", "\"0\" 175,5,400,64", "levelFailTitle 200,250,386,117", "levelFailTitle2 180,410,550,135", "[replayBtn] 320,530,128,128" }, GUI.drawn.Skip(3));
