@@ -16,14 +16,15 @@ public static class Program {
 		};
 		Engine.scenes["Game"] = () => {
 			var camera = new GameObject("Main Camera", typeof(Camera), typeof(TapToBreak));
-			camera.GetComponent<TapToBreak>().hitFX = new GameObject("hitFX", typeof(Destory));
-			camera.GetComponent<TapToBreak>().scoreVFX = new GameObject("scoreVFX", typeof(Destory));
+			var tap = camera.GetComponent<TapToBreak>();
+			tap.hitFX = new GameObject("hitFX", typeof(Destory));
+			tap.scoreVFX = new GameObject("scoreVFX", typeof(Destory));
 			var target = new GameObject("Target", typeof(Collider), typeof(Animation), typeof(ObjectHP)) { tag = "breakable" };
 			target.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-			target.GetComponent<Collider>().size = new Vector3(300, 300, 0);
-			target.GetComponent<ObjectHP>().ragdoll = new GameObject("ragdoll", typeof(Collider));
-			target.GetComponent<ObjectHP>().ragdoll.GetComponent<Collider>().size = new Vector3(300, 300, 0);
-			target.GetComponent<ObjectHP>().explosionCollider = new GameObject("explosion", typeof(Collider));
+			var hp = target.GetComponent<ObjectHP>();
+			hp.ragdoll = new GameObject("ragdoll", typeof(Collider));
+			target.GetComponent<Collider>().size = hp.ragdoll.GetComponent<Collider>().size = new Vector3(300, 300, 0);
+			hp.explosionCollider = new GameObject("explosion", typeof(Collider));
 			return Scene(camera, new GameObject("DataCenter", typeof(DataCenter)), new GameObject("GUI", typeof(GUIControl)), target);
 		};
 	}
