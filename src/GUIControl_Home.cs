@@ -27,8 +27,8 @@ public class GUIControl_Home : MonoBehaviour {
 		GUIControl.AutoResize(800,1280);
 
 		if(ScreenNo==1){
-		GUI.Label(new Rect(Screen.width/2-128,96, 256, 128), gameTitle);
 		GUI.DrawTexture (new Rect (0, 0, 800, 1280), mainBg);
+		GUI.Label(new Rect(800/2-128,96, 256, 128), gameTitle);
 
 		// Once play is pressed the buttons are hidden and only the loading image shows while the
 		// scene loads.

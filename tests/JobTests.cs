@@ -56,7 +56,7 @@ public class JobTests {
 	public void HomeAsksForAnAdPlaysMusicAndDrawsTheMenu () {
 		Load("Home");
 		Assert.Equal(new[] { "ad: YOUR_AD_APP_ID", "play: bg, looping" }, Log);
-		Assert.Equal(new[] { "gameTitle 272,96,256,128", "mainBg 0,0,800,1280", "[playBtn] 220,670,326,329", "[adIcon] 0,0,256,256" }, GUI.drawn);
+		Assert.Equal(new[] { "mainBg 0,0,800,1280", "gameTitle 272,96,256,128", "[playBtn] 220,670,326,329", "[adIcon] 0,0,256,256" }, GUI.drawn);
 	}
 
 	[Fact]
@@ -181,6 +181,7 @@ public class JobTests {
 	[Fact]
 	public void TapsMeetButtonsScaledToTheScreen () {
 		Load("Home", 400, 960);
+		Assert.Contains("gameTitle 272,96,256,128", GUI.drawn);
 		Tap(150, 150);
 		Assert.DoesNotContain("ad: YOUR_POPUP_AD_ID", Log);
 		Tap(191, 626);
