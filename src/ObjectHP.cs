@@ -22,8 +22,8 @@ public class ObjectHP : MonoBehaviour {
 		// Health is copied into shared state every frame for the top bar.
 		DataCenter.updateHP = currentHealth;
 		if(currentHealth <= 0){
-			GameObject ragDollInstance = Instantiate(ragdoll, transform.position, transform.rotation) as GameObject;
-			GameObject explosionColliderInstance = Instantiate(explosionCollider, DataCenter.hitFinalPt, transform.rotation) as GameObject;
+			Instantiate(ragdoll, transform.position, transform.rotation);
+			GameObject explosionColliderInstance = Instantiate(explosionCollider, DataCenter.hitFinalPt, transform.rotation);
 			Destroy(gameObject);
 			
 			// The explosion collider lasts only 0.05 seconds, long enough to push nearby pieces.

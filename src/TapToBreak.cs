@@ -38,7 +38,7 @@ public class TapToBreak : MonoBehaviour {
 					hitCounter = hitCounter + 1;
 					Smash();
 
-					GameObject scoreVFXInstance = Instantiate(scoreVFX, hitPtVFX, transform.rotation) as GameObject;
+					Instantiate(scoreVFX, hitPtVFX, transform.rotation);
 
 					lastSpawnTime = currentTime;
 
@@ -56,7 +56,7 @@ public class TapToBreak : MonoBehaviour {
 		}
 
 		if(scriptCall.currentHealth > 0){
-			GameObject hitFXInstance = Instantiate(hitFX, hit.point, transform.rotation) as GameObject;
+			Instantiate(hitFX, hit.point, transform.rotation);
 			scriptCall.currentHealth = scriptCall.currentHealth - DataCenter.damagePoint;
 			DataCenter.score = DataCenter.score + DataCenter.hitScore;
 			DataCenter.hitCounter = hitCounter;
