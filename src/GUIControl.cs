@@ -99,7 +99,7 @@ public class GUIControl : MonoBehaviour {
      /// stretching each axis on its own.
      /// </summary>
      public static void AutoResize(int screenWidth, int screenHeight){
-      Vector2 resizedSize = new Vector2(Screen.width/float.Parse(screenWidth+""), Screen.height/float.Parse(screenHeight+""));
+      Vector2 resizedSize = new Vector2(Screen.width/(float)screenWidth, Screen.height/(float)screenHeight);
          GUI.matrix = Matrix4x4.TRS ( Vector3.zero, Quaternion.identity, new Vector3 (resizedSize.x, resizedSize.y, 1)); 
       }
 
