@@ -53,7 +53,7 @@ public class GUIControl : MonoBehaviour {
 		DataCenter.levelComplete = false;
 		DataCenter.levelFail = false;
 		DataCenter.allDestroyed = false;
-		GUIControl_Home.eanbleLoadingText = false;
+		GUIControl_Home.enableLoadingText = false;
 		StartCoroutine(Blinking());
 
 		win=false;

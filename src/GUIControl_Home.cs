@@ -7,7 +7,7 @@ public class GUIControl_Home : MonoBehaviour {
 	public GUIStyle textStyle;
 	public Texture mainBg;
 	public Texture gameLogo;
-	public static bool eanbleLoadingText;
+	public static bool enableLoadingText;
 	public GUISkin Customskin;
 	public Texture loading;
 	public AudioClip bg;
@@ -16,7 +16,7 @@ public class GUIControl_Home : MonoBehaviour {
 
 	void Start(){
 		// Cleared on entry because the static keeps its value across scene loads.
-		eanbleLoadingText = false;
+		enableLoadingText = false;
 		PluginManager.InitializeLeadBoldAdForUnity("YOUR_AD_APP_ID");
 		audio.clip=this.bg;
 		audio.loop=true;
@@ -32,11 +32,11 @@ public class GUIControl_Home : MonoBehaviour {
 
 		// Once play is pressed the buttons are hidden and only the loading image shows while the
 		// scene loads.
-		if (eanbleLoadingText == false) {
+		if (enableLoadingText == false) {
 			if (GUI.Button(new Rect (220, 670, 326, 329), "", playBtn)) 
 				{
 					Application.LoadLevel("Game");
-					eanbleLoadingText = true;
+					enableLoadingText = true;
 				}
 		
 			//ADIcon
@@ -45,7 +45,7 @@ public class GUIControl_Home : MonoBehaviour {
 
 		}
 
-		if (eanbleLoadingText == true)
+		if (enableLoadingText == true)
 			GUI.DrawTexture (new Rect(250, 810, 346, 70),loading);
 		}
 
