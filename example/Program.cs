@@ -17,8 +17,8 @@ public static class Program {
 		Engine.scenes["Game"] = () => {
 			var camera = new GameObject("Main Camera", typeof(Camera), typeof(TapToBreak));
 			var tap = camera.GetComponent<TapToBreak>();
-			tap.hitFX = new GameObject("hitFX", typeof(Destory));
-			tap.scoreVFX = new GameObject("scoreVFX", typeof(Destory));
+			tap.hitFX = new GameObject("hitFX", typeof(Destroy));
+			tap.scoreVFX = new GameObject("scoreVFX", typeof(Destroy));
 			var target = new GameObject("Target", typeof(Collider), typeof(Animation), typeof(ObjectHP)) { tag = "breakable" };
 			target.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 			var hp = target.GetComponent<ObjectHP>();
