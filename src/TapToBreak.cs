@@ -48,22 +48,22 @@ public class TapToBreak : MonoBehaviour {
 	}
 
 	void Smash () {
-		ObjectHP scriptCall = (ObjectHP)hit.collider.GetComponent("ObjectHP");
+		ObjectHP objectHP = (ObjectHP)hit.collider.GetComponent("ObjectHP");
 
 		// Objects tagged breakable that have no ObjectHP are ignored.
-		if(scriptCall == null){
+		if(objectHP == null){
 			return;
 		}
 
-		if(scriptCall.currentHealth > 0){
+		if(objectHP.currentHealth > 0){
 			Instantiate(hitFX, hit.point, transform.rotation);
-			scriptCall.currentHealth = scriptCall.currentHealth - DataCenter.damagePoint;
+			objectHP.currentHealth = objectHP.currentHealth - DataCenter.damagePoint;
 			DataCenter.score = DataCenter.score + DataCenter.hitScore;
 			DataCenter.hitCounter = hitCounter;
 		}
 		// The final hit point is recorded so ObjectHP places the explosion where the killing tap
 		// landed.
-		if(scriptCall.currentHealth < 0 || scriptCall.currentHealth == 0)
+		if(objectHP.currentHealth < 0 || objectHP.currentHealth == 0)
 			DataCenter.hitFinalPt = hitPt;
 
 	}
