@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test plays the scenes that example/ builds, one job of ../shared/jobs.md a test, then the rules they rest on.
+// Each test plays the scenes that example/ builds: one for each thing the game does, then the rules those rest on.
 public class JobTests {
 	StringWriter log = new();
 
